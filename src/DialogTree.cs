@@ -543,3 +543,32 @@ public class DialogTree : MonoBehaviour
 		}
 	}
 }
+
+/// <summary>
+/// One voiced line of a conversation and what follows it once its audio ends.
+/// </summary>
+[System.Serializable]
+public class DialogBranch
+{
+	public string[] dialogSubtitle;
+	public AudioClip[] dialogAudio;
+	public bool isFromPlayer;
+	public string animationToPlay = string.Empty;
+	public string typeOfResponse;
+	public int idOfResponse;
+	public MonoBehaviour scriptToCall;
+	public string methodToCall;
+	public GameObject objectToShow;
+}
+
+/// <summary>
+/// One page of option buttons, in both languages, with the dialog each option plays.
+/// </summary>
+[System.Serializable]
+public class DialogOptions
+{
+	public string[] arrayOfOptionsPt;
+	public string[] arrayOfOptionEn;
+	public int[] arrayOfDialogResponcesId;
+	public bool[] selectedOptions = new bool[0];
+}

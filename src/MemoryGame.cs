@@ -351,3 +351,6 @@ public class MemoryGameCard
 	}
 	
 }
+
+// face down first, so a new card starts face down
+public enum MemoryGameCardState { FACE_DOWN, ACTIVE, FACE_UP, PREVIEW }

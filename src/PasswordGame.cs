@@ -499,3 +499,6 @@ public class PasswordGameKey
 		gerrRef.GetComponent<SpriteRenderer>().sprite = ErrorSprite[0];
 	}
 }
+
+// the mark of a key in a guess; WRONG first, the mark that Hide shows
+public enum PasswordGameErrorState { WRONG, RIGHT_ITEM_WRONG_POS, RIGHT_ITEM_RIGHT_POS }

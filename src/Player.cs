@@ -910,7 +910,7 @@ public class Player : MonoBehaviour{
 				return;
 			}
 			GameObject patchToGo = patchTransform.gameObject;
-			if(patchToGo == null && patchToGo.GetComponent<Patchs>().value != 0) {
+			if(patchToGo == null || patchToGo.GetComponent<Patchs>().value != 0) {
 				return;
 			} else {
 				refPatchFinding.gotoPoint(patchToGo, "start");
