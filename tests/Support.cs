@@ -51,6 +51,45 @@ public abstract class GameTest
 		Host.Step();
 	}
 
+	/// <summary>A line of dialog, Portuguese and English, with its voice and its response.</summary>
+	protected static DialogBranch Line(string english, string typeOfResponse, int idOfResponse, bool isFromPlayer = false)
+	{
+		return new DialogBranch { dialogSubtitle = new[] { "Pt: " + english, english }, dialogAudio = Scenes.Clips("line", 1), isFromPlayer = isFromPlayer, typeOfResponse = typeOfResponse, idOfResponse = idOfResponse };
+	}
+
+	protected static DialogOptions Options(int[] responses, params string[] english)
+	{
+		string[] portuguese = new string[english.Length];
+		for (int i = 0; i < english.Length; i++) portuguese[i] = "Pt: " + english[i];
+		return new DialogOptions { arrayOfOptionsPt = portuguese, arrayOfOptionEn = english, arrayOfDialogResponcesId = responses };
+	}
+
+	/// <summary>A DialogTree on the object, answering the four option buttons of "DialogBtns" through MasterButton slot 3.</summary>
+	protected static DialogTree Dialog(GameObject g, DialogOptions[] options, params DialogBranch[] lines)
+	{
+		if (Find("DialogBtns") == null)
+		{
+			GameObject group = Scenes.Obj("DialogBtns", new Vector3(3, -2, -4));
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject button = Scenes.Obj("Btn" + (i + 1), new Vector3(3, -1 - i, -4), group);
+				Scenes.Box(button, 3, 0.8f);
+				button.AddComponent<SpriteRenderer>();
+				Scenes.Obj("TextBtns", button.transform.position, button).AddComponent<TextMesh>();
+			}
+		}
+		DialogTree tree = g.AddComponent<DialogTree>();
+		tree.refAnimations = g.AddComponent<Animation>();
+		tree.refLipSync = g.AddComponent<LipSync>();
+		tree.refLipSync.Mouth = Scenes.Obj(g.name + "Mouth", g.transform.position, g).transform;
+		tree.refSubtitle = Find("Subtitle");
+		tree.arrayOfOptions = options;
+		tree.arrayOfDialogs = lines;
+		tree.defautTalkAnimation = "talk";
+		Scenes.Button(g, tree, "selectedBtn", 3, "Btn1", "Btn2", "Btn3", "Btn4");
+		return tree;
+	}
+
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
 
 	protected static void Tap(string name) { Scenes.Tap(GameObject.Find(name)); }

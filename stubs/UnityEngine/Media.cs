@@ -79,7 +79,7 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, float> lengths = new Dictionary<string, float>();
 		public AnimationClip clip;
-		public string playingName { get; private set; }
+		string playingName;
 		float startTime;
 
 		public void AddClip(AnimationClip added, string newName) { lengths[newName] = added.length; }
@@ -96,8 +96,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		public string playingName { get; private set; }
-		public void Play(string stateName) { playingName = stateName; }
+		public void Play(string stateName) { }
 	}
 
 	public class Texture2D : Object

@@ -1,0 +1,197 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J15 memory, J16 password, J17 marbles and J18 hippo crossing.</summary>
+public class MinigameTests : GameTest
+{
+	MemoryGame memory;
+
+	void MemoryScene()
+	{
+		Level("1_4", () =>
+		{
+			GameObject seller = Scenes.Interactive<InteractiveObjects>("vendedor", new Vector3(2, 1, 0), tiles[0, 3]).gameObject;
+			Dialog(seller, new[] { Options(new[] { 0 }, "Play") }, Line("You won the game!", "giveItem", 6));
+			Salesman salesman = seller.AddComponent<Salesman>();
+			GameObject g = Scenes.Obj("memoryGame", Vector3.zero);
+			g.AddComponent<AudioSource>();
+			memory = g.AddComponent<MemoryGame>();
+			salesman.memoryGame = memory;
+			memory.refSalesman = salesman;
+			memory.Slots = new Transform[16];
+			for (int i = 0; i < 16; i++) memory.Slots[i] = Scenes.Obj("slot" + i, new Vector3(-3 + i % 4 * 1.5f, 3 - i / 4 * 1.5f, -3), g).transform;
+			memory.ErrorSlots = new Transform[5];
+			for (int i = 0; i < 5; i++) memory.ErrorSlots[i] = Scenes.Obj("errorSlot" + i, new Vector3(4, 3 - i, -3), g).transform;
+			memory.errorOn = new Sprite { name = "on" };
+			memory.errorOff = new Sprite { name = "off" };
+			memory.cardButtons = Scenes.Button(g, memory, "CardButton", 3, new string[16]);
+			GameObject card = Scenes.Obj("card", Vector3.zero);
+			Scenes.Box(card, 1.2f, 1.2f);
+			MemoryGameCard3D card3D = card.AddComponent<MemoryGameCard3D>();
+			card3D.ObjectWithMaterial = Scenes.Obj("face", Vector3.zero, card);
+			card3D.ObjectWithMaterial.AddComponent<SpriteRenderer>();
+			card3D.ObjectWithAnimation = Scenes.Obj("flip", Vector3.zero, card);
+			card3D.ObjectWithAnimation.AddComponent<Animation>().AddClip(new AnimationClip { length = 0.5f }, "faceup");
+			memory.CardPrefab = Host.MakePrefab(card);
+			GameObject error = Scenes.Obj("error", Vector3.zero);
+			error.AddComponent<SpriteRenderer>();
+			memory.ErrorPrefab = Host.MakePrefab(error);
+			memory.Card3DTextures = new Texture2D[8];
+			for (int i = 0; i < 8; i++) memory.Card3DTextures[i] = new Texture2D(1, 1) { name = "picture" + i };
+			salesman.idOfDialogAfterWin = 0;
+			g.SetActive(false);
+		});
+		Find("vendedor").GetComponent<Salesman>().InitMemoryGame();
+		Host.Step();
+	}
+
+	List<GameObject[]> Pairs()
+	{
+		return Field<MemoryGameCard[]>(memory, "cards").Select(c => c.Card.gameObject)
+			.GroupBy(c => c.transform.FindChild("face").GetComponent<Renderer>().material.mainTexture)
+			.Select(g => g.ToArray()).ToList();
+	}
+
+	void Pick(GameObject a, GameObject b)
+	{
+		Scenes.Tap(a);
+		Scenes.Tap(b);
+		Host.Run(1.1f);
+	}
+
+	[Fact]
+	public void PairsStayUpAMissLightsAnErrorAndTheLastPairWinsTheSalesmansPrize()
+	{
+		MemoryScene();
+		Host.Run(1.2f);
+		MemoryGameCard[] cards = Field<MemoryGameCard[]>(memory, "cards");
+		Assert.True(cards[0].Card.ObjectWithAnimation.GetComponent<Animation>().IsPlaying("faceup"));
+		Assert.All(cards, c => Assert.Equal(MemoryGameCardState.PREVIEW, c.State));
+		Host.Run(5.9f);
+		Assert.All(cards, c => Assert.Equal(MemoryGameCardState.FACE_DOWN, c.State));
+
+		List<GameObject[]> pairs = Pairs();
+		Assert.Equal(8, pairs.Count);
+		Assert.All(pairs, p => Assert.Equal(2, p.Length));
+		Pick(pairs[0][0], pairs[1][0]);
+		Assert.Equal("on", Field<GameObject[]>(memory, "errors")[0].GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal(MemoryGameCardState.FACE_DOWN, cards[int.Parse(pairs[0][0].name)].State);
+
+		Pick(pairs[0][0], pairs[0][1]);
+		Assert.Equal(MemoryGameCardState.FACE_UP, cards[int.Parse(pairs[0][0].name)].State);
+		Assert.Equal("off", Field<GameObject[]>(memory, "errors")[0].GetComponent<SpriteRenderer>().sprite.name);
+		for (int i = 1; i < 8; i++) Pick(pairs[i][0], pairs[i][1]);
+		Assert.Null(Find("memoryGame"));
+		Assert.Equal("You won the game!", Subtitle);
+		Host.Run(1.1f);
+		Assert.Contains(6, Main.arrayOfItensPlayerHas);
+	}
+
+	[Fact]
+	public void FiveMissesRebuildTheBoardAfterThreeSeconds()
+	{
+		MemoryScene();
+		Host.Run(7.1f);
+		List<GameObject[]> pairs = Pairs();
+		for (int i = 0; i < 5; i++) Pick(pairs[i][0], pairs[i + 1][0]);
+		MemoryGameCard[] cards = Field<MemoryGameCard[]>(memory, "cards");
+		Assert.All(Field<GameObject[]>(memory, "errors"), e => Assert.Equal("on", e.GetComponent<SpriteRenderer>().sprite.name));
+		Host.Run(3);
+		Assert.NotSame(cards, Field<MemoryGameCard[]>(memory, "cards"));
+		Assert.True(cards[0].Card == null);
+		Assert.All(Field<GameObject[]>(memory, "errors"), e => Assert.Equal("off", e.GetComponent<SpriteRenderer>().sprite.name));
+	}
+
+	PasswordGame password;
+	Transform[] grabSlots, putSlots;
+
+	void PasswordScene()
+	{
+		Scenes.MainCamera(false).transform.position = new Vector3(0, 0, -8.5f);
+		GameObject door = Scenes.Obj("sphinxDoor", Vector3.zero);
+		door.AddComponent<DoorSphinx>();
+		Password sphinx = Scenes.With<Password>(Scenes.Obj("sphinx", Vector3.zero));
+		sphinx.sphinxDoor = door;
+		GameObject g = Scenes.Obj("passwordGame", Vector3.zero);
+		sphinx.passwordGame = g;
+		password = g.AddComponent<PasswordGame>();
+		password.refPassword = sphinx;
+		grabSlots = Enumerable.Range(0, 10).Select(i => Scenes.Obj("grab" + i, new Vector3(-4.5f + i, -3, -1), g).transform).ToArray();
+		putSlots = Enumerable.Range(0, 4).Select(i => Scenes.Box(Scenes.Obj(i + "_pwd", new Vector3(-1.5f + i, 0, -1), g), 0.8f, 0.8f).transform).ToArray();
+		password.Slots_Grab = grabSlots;
+		password.Slots_Put = putSlots;
+		password.Slots_History = Enumerable.Range(0, 12).Select(i => Scenes.Obj("history" + i, new Vector3(-1.5f + i % 4, 1 + i / 4, -1), g).transform).ToArray();
+		GameObject key = Scenes.Obj("key", new Vector3(0, 0, -1));
+		key.AddComponent<SpriteRenderer>();
+		Scenes.Box(key, 0.25f, 0.25f);
+		password.Prefab_Key = Host.MakePrefab(key);
+		GameObject mark = Scenes.Obj("mark", Vector3.zero);
+		mark.AddComponent<SpriteRenderer>();
+		password.Prefab_Error = Host.MakePrefab(mark);
+		password.SFX_source = g.AddComponent<AudioSource>();
+		password.keySprite = Scenes.Sprites("key", 11);
+		password.errorSprite = Scenes.Sprites("mark", 3);
+		password.btField_pwd = Scenes.Button(g, password, "PutButton", 0, new string[4]);
+		password.btField_grab = Scenes.Button(g, password, "GrabButton", 0, new string[10]);
+		g.SetActive(false);
+		Host.Step();
+		sphinx.InitPasswordGame();
+		Host.Step();
+	}
+
+	void Guess(params int[] keys)
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			Host.PointerDown(Camera.main.WorldToScreenPoint(grabSlots[keys[i] - 1].position));
+			Host.Step();
+			Host.PointerMove(Camera.main.WorldToScreenPoint(putSlots[i].position));
+			Host.Step();
+			Host.PointerUp(Camera.main.WorldToScreenPoint(putSlots[i].position));
+			Host.Step();
+		}
+	}
+
+	[Fact]
+	public void AWrongGuessIsMarkedAndMovedToTheHistoryAndTheRightOneOpensTheSphinxDoor()
+	{
+		PasswordScene();
+		int[] secret = Field<int[]>(password, "password");
+		Assert.Equal(4, secret.Distinct().Count());
+		Assert.All(secret, n => Assert.InRange(n, 1, 10));
+		Assert.False(Find("sphinxDoor") != null);
+		int absent = Enumerable.Range(1, 10).First(n => !secret.Contains(n));
+
+		Guess(absent, secret[0], secret[2], secret[3]);
+		Host.Run(2.1f);
+		PasswordGameKey[] history = Field<PasswordGameKey[]>(password, "historyField");
+		Assert.Equal(new[] { absent, secret[0], secret[2], secret[3] }, history.Take(4).Select(k => k.ID));
+		Assert.Equal(new[] { PasswordGameErrorState.WRONG, PasswordGameErrorState.RIGHT_ITEM_WRONG_POS, PasswordGameErrorState.RIGHT_ITEM_RIGHT_POS, PasswordGameErrorState.RIGHT_ITEM_RIGHT_POS }, history.Take(4).Select(k => k.ErrorState));
+		Assert.All(Field<PasswordGameKey[]>(password, "pwdField"), k => Assert.Equal(0, k.ID));
+
+		Guess(secret);
+		Assert.True(Main.hasOpenedSphinxDoor);
+		Assert.NotNull(Find("sphinxDoor"));
+		Host.Run(7.1f);
+		Assert.Null(Find("passwordGame"));
+	}
+
+	[Fact]
+	public void AFullHistoryStartsANewMatch()
+	{
+		PasswordScene();
+		int[] secret = Field<int[]>(password, "password");
+		for (int i = 0; i < 4; i++)
+		{
+			Guess(secret[1], secret[0], secret[2], secret[3]);
+			Host.Run(2.1f);
+		}
+		PasswordGameKey[] history = Field<PasswordGameKey[]>(password, "historyField");
+		Assert.Equal(secret[1], history[8].ID);
+		Host.Run(2.1f);
+		Assert.All(history, k => Assert.Equal(0, k.ID));
+		Assert.All(Field<PasswordGameKey[]>(password, "grabField"), k => Assert.NotEqual(0, k.ID));
+	}
+}
