@@ -194,4 +194,140 @@ public class MinigameTests : GameTest
 		Assert.All(history, k => Assert.Equal(0, k.ID));
 		Assert.All(Field<PasswordGameKey[]>(password, "grabField"), k => Assert.NotEqual(0, k.ID));
 	}
+
+	[Fact]
+	public void TheGirlsHandPlaysFirstThenAMarbleLeavingTheBoardScoresAndTheWinGivesTheDoll()
+	{
+		BolaGudeGame game = null;
+		Menina girl = null;
+		Level("1_3", () =>
+		{
+			GameObject g = Scenes.Obj("menina", new Vector3(2, 1, 0));
+			Dialog(g, new[] { Options(new[] { 0 }, "Play") }, Line("Let's play", "callExternalEvent", 0));
+			girl = g.AddComponent<Menina>();
+			girl.refAnimation = g.GetComponent<Animation>();
+			girl.refMainCamera = Camera.main.gameObject;
+			girl.dollGO = Scenes.Obj("doll", g.transform.position, g);
+			girl.ballGO = Scenes.Obj("balls", g.transform.position, g);
+			girl.gudeGame = Scenes.Obj("gudeGame", Vector3.zero);
+			game = girl.gudeGame.AddComponent<BolaGudeGame>();
+			game.refMeninaScript = girl;
+			GameObject camera = Scenes.Obj("gudeCamera", new Vector3(100, 0, 0), girl.gudeGame);
+			camera.tag = "MainCamera";
+			game.refCamera = camera.AddComponent<Camera>();
+			game.areaTable = Scenes.Obj("areaTabuleiro", new Vector3(100, 0, 17.8f), girl.gudeGame);
+			SphereCollider board = game.areaTable.AddComponent<SphereCollider>();
+			board.radius = 3;
+			board.isTrigger = true;
+			game.areaToCreateBalls = Scenes.Obj("areaBalls", new Vector3(99, -1, 17.8f), girl.gudeGame);
+			Scenes.Box(game.areaToCreateBalls, 2, 2);
+			game.prefabBall = Marble<Balls>("ball");
+			game.prefabBallPlayer = Marble<BolaGude>("ballPlayer");
+			game.prefabBallPlayer.GetComponent<BolaGude>().arrow = Scenes.Obj("arrow", Vector3.zero, game.prefabBallPlayer);
+			game.prefabBallPlayer.GetComponent<BolaGude>().arrow.AddComponent<Renderer>();
+			game.prefabBallEnemy = Marble<BallEnemy>("ballEnemy");
+			Scenes.Obj("arrow_charfinger", Vector3.zero, game.prefabBallEnemy);
+			game.scorePlayerText = Scenes.Obj("scorePlayer", Vector3.zero, girl.gudeGame);
+			game.scoreEnemyText = Scenes.Obj("scoreEnemy", Vector3.zero, girl.gudeGame);
+			game.textTurn = Scenes.Obj("textTurn", Vector3.zero, girl.gudeGame);
+			foreach (GameObject text in new[] { game.scorePlayerText, game.scoreEnemyText, game.textTurn }) text.AddComponent<TextMesh>();
+			game.markerOfScore = Scenes.Obj("marker", Vector3.zero, girl.gudeGame);
+			game.positionTurnPlayer = Scenes.Obj("turnPlayer", new Vector3(98, 4, 17), girl.gudeGame).transform;
+			game.positionTurnEnemy = Scenes.Obj("turnEnemy", new Vector3(102, 4, 17), girl.gudeGame).transform;
+			game.hand = Scenes.Obj("hand", new Vector3(104, 3, 17), girl.gudeGame);
+			Scenes.Obj("positionToCreateBall", new Vector3(104, 3, 17.8f), game.hand);
+			game.audioSource = girl.gudeGame.AddComponent<AudioSource>();
+			girl.gudeGame.SetActive(false);
+		});
+		girl.InitBallGame();
+		girl.refMainCamera.SetActive(false);
+		Host.Step();
+		Assert.Equal(9, game.listOfBallsInGame.Count);
+		Assert.Equal("Girl's turn", game.textTurn.GetComponent<TextMesh>().text);
+		Assert.True(RunUntil(() => game.hasBallInMotion && !game.playerTurn, 10));
+		Assert.True(RunUntil(() => game.playerTurn, 6));
+		Assert.True(Main.canTouchButtonArray[1]);
+
+		Vector3 place = game.refCamera.WorldToScreenPoint(new Vector3(100, 2.4f, 17.8f));
+		Host.PointerDown(place);
+		Host.Step();
+		Assert.NotNull(Find("ballPlayer(Clone)"));
+		Host.PointerMove(place + new Vector3(0, 80, 0));
+		Host.Step();
+		Host.PointerUp(place + new Vector3(0, 80, 0));
+		Host.Step();
+		Assert.True(game.hasBallInMotion);
+
+		int before = game.scorePlayer = 4;
+		game.listOfBallsInGame[0].transform.position = new Vector3(110, 0, 17.8f);
+		Host.Step();
+		Assert.Equal(before + 1, game.scorePlayer);
+		Assert.True(RunUntil(() => Find("gudeGame") == null, 6));
+		Assert.True(Find("Main Camera").activeSelf);
+		Host.Run(2);
+		Assert.Contains(1, Main.arrayOfItensPlayerHas);
+		Assert.True(Main.itensCatched[1]);
+	}
+
+	static GameObject Marble<T>(string name) where T : Component, new()
+	{
+		GameObject g = Scenes.Obj(name, Vector3.zero);
+		g.AddComponent<SphereCollider>().radius = 0.15f;
+		g.AddComponent<Rigidbody>().drag = 2;
+		g.AddComponent<T>();
+		return Host.MakePrefab(g);
+	}
+
+	[Fact]
+	public void HipposAreWalkedOntoNextToTheCurrentOneAnUnsafeOneSendsTheHeroBackAndHippoElevenEndsTheStage()
+	{
+		miniGameHippo river = null;
+		Host.RegisterScene("2_3", () => { });
+		Level("2_2go", () =>
+		{
+			GameObject g = Scenes.Obj("river", Vector3.zero);
+			river = g.AddComponent<miniGameHippo>();
+			river.refAudioSource = Camera.main.GetComponent<AudioSource>();
+			river.sfxStepOnHippo = Scenes.Clip("step", 0.3f);
+			river.sfxHippoAttack = Scenes.Clip("attack", 0.5f);
+			river.initialPosition = Scenes.Obj("posHippo0", new Vector3(-4, -3, 0)).transform;
+			river.refDoor = Scenes.Door("toSphinx", tiles[1, 4], "2_3");
+			int[] ids = { 1, 2, 11 };
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject h = Scenes.Obj("hippo" + ids[i], new Vector3(-3 + 2 * i, -3, 0), g);
+				Scenes.Box(h);
+				Hippo hippo = h.AddComponent<Hippo>();
+				hippo.hippoId = ids[i];
+				hippo.idsOfHipposWayGoing = new[] { i == 0 ? 0 : 1 };
+				hippo.posOfThisHippo = Scenes.Obj("posHippo" + ids[i], h.transform.position + new Vector3(0, 0.5f, 0), h).transform;
+				hippo.hippoAnimation = h.AddComponent<Animation>();
+				hippo.hippoAnimation.AddClip(new AnimationClip { length = 1.46f }, "attack");
+				hippo.canStepOnHippo = ids[i] != 2;
+				Scenes.Button(h, hippo, "pressedHippo", 0, h.name);
+			}
+		});
+		Assert.True(river.isGoing);
+		Assert.Equal(new Vector3(-4, -3, 0), hero.transform.position);
+		Tap("hippo11");
+		Assert.False(river.isWalking);
+
+		Tap("hippo1");
+		Assert.True(RunUntil(() => !river.isWalking));
+		Assert.Equal(1, river.currentHippoId);
+		Assert.Equal(new Vector3(-3, -2.5f, 0), hero.transform.position);
+
+		Tap("hippo2");
+		Assert.True(RunUntil(() => !river.isWalking));
+		Host.Run(0.3f);
+		Assert.True(river.isWalking);
+		Assert.True(Find("hippo2").GetComponent<Animation>().IsPlaying("attack"));
+		Assert.Equal(river.sfxHippoAttack, CameraAudio.clip);
+		Assert.True(RunUntil(() => !river.isWalking));
+		Assert.Equal(new Vector3(-3, -2.5f, 0), hero.transform.position);
+		Assert.Equal(1, river.currentHippoId);
+
+		Tap("hippo11");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "2_3"));
+	}
 }
