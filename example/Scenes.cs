@@ -130,7 +130,9 @@ public static class Scenes
 		Obj("loading", new Vector3(0, 0, -5), ui).SetActive(false);
 		GameObject bag = Obj("bag", new Vector3(-5.5f, -4, -5), ui);
 		bag.AddComponent<SpriteRenderer>();
+		Box(bag);
 		Handbag handbag = bag.AddComponent<Handbag>();
+		Button(bag, handbag, "openBag", 0, "bag");
 		handbag.bagStripe = Obj("stripe", new Vector3(-3, -4, -5), bag);
 		Box(handbag.bagStripe, 6, 1).enabled = false;
 		handbag.stripeAnimator = handbag.bagStripe.AddComponent<Animator>();

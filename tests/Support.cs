@@ -76,6 +76,7 @@ public abstract class GameTest
 				Scenes.Box(button, 3, 0.8f);
 				button.AddComponent<SpriteRenderer>();
 				Scenes.Obj("TextBtns", button.transform.position, button).AddComponent<TextMesh>();
+				button.SetActive(false);
 			}
 		}
 		DialogTree tree = g.AddComponent<DialogTree>();
@@ -88,6 +89,23 @@ public abstract class GameTest
 		tree.defautTalkAnimation = "talk";
 		Scenes.Button(g, tree, "selectedBtn", 3, "Btn1", "Btn2", "Btn3", "Btn4");
 		return tree;
+	}
+
+	/// <summary>Lines up to the given id that only hold a place, sharing one voice.</summary>
+	protected static DialogBranch[] Lines(int count, params DialogBranch[] first)
+	{
+		DialogBranch[] lines = new DialogBranch[count];
+		AudioClip[] voice = Scenes.Clips("line", 1);
+		for (int i = 0; i < count; i++) lines[i] = i < first.Length ? first[i] : new DialogBranch { dialogSubtitle = new[] { "Pt: line " + i, "line " + i }, dialogAudio = voice, typeOfResponse = "wait" };
+		return lines;
+	}
+
+	/// <summary>Taps the object, then one of its circles, and runs frames while the hero walks and acts.</summary>
+	protected void Use(string name, string circle = "circulo_mao", float seconds = 3)
+	{
+		Tap(name);
+		Tap(circle);
+		Host.Run(seconds);
 	}
 
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
