@@ -5,13 +5,6 @@ using Xunit;
 /// <summary>J19, the scene puzzles.</summary>
 public class PuzzleTests : GameTest
 {
-	static GameObject Hidden(string name, Vector3 position, GameObject parent = null)
-	{
-		GameObject g = Scenes.Obj(name, position, parent);
-		g.SetActive(false);
-		return g;
-	}
-
 	[Fact]
 	public void TheMummyScaresTheHeroOutDropsTheStaffAndStaysDead()
 	{

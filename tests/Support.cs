@@ -108,6 +108,13 @@ public abstract class GameTest
 		Host.Run(seconds);
 	}
 
+	protected static GameObject Hidden(string name, Vector3 position, GameObject parent = null)
+	{
+		GameObject g = Scenes.Obj(name, position, parent);
+		g.SetActive(false);
+		return g;
+	}
+
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
 
 	protected static void Tap(string name) { Scenes.Tap(GameObject.Find(name)); }
