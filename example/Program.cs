@@ -7,12 +7,7 @@ Host.LogToConsole = false;
 PlayerPrefs.DeleteAll();
 PlayerPrefs.Save();
 RegisterScenes();
-Host.LoadScene("menu");
-Host.Step();
-
-Scenes.Tap(GameObject.Find("new game"));
-Scenes.Tap(GameObject.Find("slot1"));
-Host.Run(1);
+Menu("new game", "slot1");
 Console.WriteLine("new game in slot 1: level " + Application.loadedLevelName + ", Main.idSave " + Main.idSave);
 
 Player hero = GameObject.Find("Player").GetComponent<Player>();
@@ -39,11 +34,7 @@ Console.WriteLine("tap the door: level " + Application.loadedLevelName + ", save
 Host.Reset();
 Main.resetMain();
 RegisterScenes();
-Host.LoadScene("menu");
-Host.Step();
-Scenes.Tap(GameObject.Find("load game"));
-Scenes.Tap(GameObject.Find("slot1"));
-Host.Run(1);
+Menu("load game", "slot1");
 Console.WriteLine("load game on slot 1: level " + Application.loadedLevelName + ", the hero at " + GameObject.Find("Player").transform.position + ", Main.hasBag " + Main.hasBag);
 
 static void RegisterScenes()
@@ -51,6 +42,16 @@ static void RegisterScenes()
 	Host.RegisterScene("menu", () => Scenes.Menu());
 	Host.RegisterScene("1_1", () => Scenes.Level("1_2"));
 	Host.RegisterScene("1_2", () => Scenes.Level("1_1"));
+}
+
+// "menu": a tap on one of its buttons, then on a save slot.
+static void Menu(string button, string slot)
+{
+	Host.LoadScene("menu");
+	Host.Step();
+	Scenes.Tap(GameObject.Find(button));
+	Scenes.Tap(GameObject.Find(slot));
+	Host.Run(1);
 }
 
 static GameObject TileAt(int line, int column)

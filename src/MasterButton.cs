@@ -14,17 +14,21 @@ public class MasterButton : MonoBehaviour {
 	/// </summary>
 	public int idButtonArray;
 
+	/// <summary>
+	/// A press in this frame: one touch began, or the mouse button went down; touchPos is where.
+	/// </summary>
+	public static bool hasPressed(out Vector3 touchPos) {
+		if(Main.isOnTouchDevice()) {
+			touchPos = Input.touchCount == 1 ? (Vector3)Input.GetTouch(0).position : Vector3.zero;
+			return Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began;
+		}
+		touchPos = Input.mousePosition;
+		return Input.GetMouseButtonDown(0);
+	}
+
 	void Update () {
 		Vector3 touchPos;
-		if(Main.isOnTouchDevice()) {
-			if(Input.touchCount != 1 || Input.GetTouch(0).phase != TouchPhase.Began) return;
-			touchPos = Input.GetTouch(0).position;
-		} else {
-			if(!Input.GetMouseButtonDown(0)) return;
-			touchPos = Input.mousePosition;
-		}
-
-		if(!Main.canTouchButtonArray[idButtonArray]) return;
+		if(!hasPressed(out touchPos) || !Main.canTouchButtonArray[idButtonArray]) return;
 
 		RaycastHit hit;
 		if(Physics.Raycast(Camera.main.ScreenPointToRay(touchPos), out hit)) {

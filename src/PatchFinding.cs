@@ -28,15 +28,7 @@ public class PatchFinding : MonoBehaviour {
 
 	void Update () {
 		Vector3 touchPos;
-		if(Main.isOnTouchDevice()) {
-			if(Input.touchCount != 1 || Input.GetTouch(0).phase != TouchPhase.Began) return;
-			touchPos = Input.GetTouch(0).position;
-		} else {
-			if(!Input.GetMouseButtonDown(0)) return;
-			touchPos = Input.mousePosition;
-		}
-
-		if(!Main.canTouchButtonArray[1]) return;
+		if(!MasterButton.hasPressed(out touchPos) || !Main.canTouchButtonArray[1]) return;
 
 		RaycastHit hit;
 		if(Physics.Raycast(Camera.main.ScreenPointToRay(touchPos), out hit)) {

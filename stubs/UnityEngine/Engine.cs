@@ -50,7 +50,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
 	}
 
@@ -159,7 +158,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	/// <summary>Moves by its velocity each frame, slowed by drag; no gravity.</summary>
@@ -168,7 +166,6 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public float mass = 1f;
 		public float drag;
-		public bool useGravity = true;
 
 		/// <summary>One default physics step of 0.02 s.</summary>
 		public void AddForce(Vector3 force) { velocity += force * 0.02f / mass; }
@@ -192,7 +189,7 @@ namespace UnityEngine
 			{
 				if (c.Contains(ray.origin)) continue;
 				float t = c.Hit(ray);
-				if (t >= 0) hits.Add(new RaycastHit { collider = c, distance = t, point = ray.origin + ray.direction * t });
+				if (t >= 0) hits.Add(new RaycastHit { collider = c, distance = t });
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();

@@ -31,13 +31,13 @@ namespace UnityEngine
 		public float pitch = 1f;
 		bool playing;
 		float playStart;
-		public AudioClip lastOneShot { get; private set; }
 
 		float position { get { return (Host.realTime - playStart) * pitch; } }
 		public bool isPlaying { get { return playing && clip != null && position < clip.length; } }
 		public void Play() { playing = clip != null; playStart = Host.realTime; }
 		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
+		/// <summary>Nothing is heard, and the source's own clip plays on.</summary>
+		public void PlayOneShot(AudioClip oneShot) { }
 
 		/// <summary>The magnitude spectrum of the clip's samples at the playing position, 0 Hz to half the clip's frequency over the buffer.</summary>
 		public void GetSpectrumData(float[] samples, int channel, FFTWindow window)
