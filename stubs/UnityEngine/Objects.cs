@@ -17,8 +17,6 @@ namespace UnityEngine
 		public static bool operator ==(Object a, Object b) { return IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
-		public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && isDestroyed); }
-		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
 		/// <summary>Takes effect at the end of the frame; a GameObject takes its children with it.</summary>
@@ -190,7 +188,7 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform>();
-		Transform parentRef;
+		internal Transform parentRef;
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
@@ -320,7 +318,7 @@ namespace UnityEngine
 			copy.activeSelfValue = source.activeSelfValue;
 			map[source] = copy;
 			map[source.transform] = copy.transform;
-			if (parent != null) { parent.children.Add(copy.transform); SetParentRaw(copy.transform, parent); }
+			if (parent != null) { parent.children.Add(copy.transform); copy.transform.parentRef = parent; }
 			foreach (Component c in source.components)
 			{
 				if (c is Transform || c.destroyedSelf) continue;
@@ -331,11 +329,6 @@ namespace UnityEngine
 			}
 			foreach (Transform child in source.transform.children) CopyTree(child.gameObject, copy.transform, map);
 			return copy;
-		}
-
-		static void SetParentRaw(Transform t, Transform parent)
-		{
-			typeof(Transform).GetField("parentRef", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(t, parent);
 		}
 
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
