@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>(), colliding = new HashSet<(Collider, Collider)>();
+		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		internal static string pendingLevel;
 		internal static float realTime;
 
@@ -33,12 +33,11 @@ namespace UnityEngine
 		/// <summary>Drops every object, scene, timer and input; PlayerPrefs are read again from the file, as by a new run.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject g in objects) g.destroyedSelf = true;
-			objects.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); scenes.Clear(); touching.Clear(); colliding.Clear();
+			DropScene();
+			scenes.Clear();
 			Social.progress.Clear();
 			Handheld.lastMovie = null;
 			PlayerPrefs.Forget();
-			pendingLevel = null;
 			Application.loadedLevelName = string.Empty;
 			Application.platform = RuntimePlatform.WindowsPlayer;
 			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; realTime = 0;
@@ -65,12 +64,18 @@ namespace UnityEngine
 		/// <summary>Replaces the scene now, as at the end of a frame that loaded it.</summary>
 		public static void LoadScene(string levelName)
 		{
-			foreach (GameObject g in objects) g.destroyedSelf = true;
-			objects.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); touching.Clear(); colliding.Clear();
-			pendingLevel = null;
+			DropScene();
 			Application.loadedLevelName = levelName;
 			Action builder;
 			if (scenes.TryGetValue(levelName, out builder)) builder();
+		}
+
+		/// <summary>Destroys every object of the scene with its timers, coroutines and contacts.</summary>
+		static void DropScene()
+		{
+			foreach (GameObject g in objects) g.destroyedSelf = true;
+			objects.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); touching.Clear();
+			pendingLevel = null;
 		}
 
 		// Input for the next frame: the pointer as a mouse (press, move, release) or as touches.
