@@ -93,9 +93,11 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value = null)
 		{
 			bool received = false;
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyedSelf)
-					received |= Messages.Call(c, methodName, value, true);
+			// Unity sends no message to an object that is not active in the hierarchy.
+			if (activeInHierarchy)
+				foreach (Component c in components.ToArray())
+					if (c is MonoBehaviour && !c.destroyedSelf)
+						received |= Messages.Call(c, methodName, value, true);
 			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
