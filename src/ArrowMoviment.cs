@@ -44,13 +44,14 @@ public class ArrowMoviment : MonoBehaviour {
 			return;
 		}
 
-		// The hero follows the free tile under the pointer, sent again only when that tile changes.
+		// The hero follows the free tile under the pointer, sent only when that tile changes: the press
+		// only remembers the tile under the arrow.
 		foreach(RaycastHit hit in hits) {
 			Patchs patchUnder = hit.collider.GetComponent<Patchs>();
 			if(patchUnder == null) continue;
 			if(patchUnder.value == 0 && patchUnder != lastPatch) {
 				lastPatch = patchUnder;
-				refPatchFinding.gotoPoint(patchUnder.gameObject, "other");
+				if(!pressed) refPatchFinding.gotoPoint(patchUnder.gameObject, "other");
 			}
 			break;
 		}

@@ -11,8 +11,9 @@ public class PatchFinding : MonoBehaviour {
 	public GameObject patchOrigin;
 
 	private Player refPlayerScript;
-	private Queue<Patchs> openPatchs = new Queue<Patchs>();
+	private List<Patchs> openPatchs = new List<Patchs>();
 	private Dictionary<Patchs, Patchs> cameFrom = new Dictionary<Patchs, Patchs>();
+	private Dictionary<Patchs, float> distanceFromStart = new Dictionary<Patchs, float>();
 
 	void Start () {
 		refPlayerScript = GameObject.Find("Player").GetComponent<Player>();
@@ -49,18 +50,29 @@ public class PatchFinding : MonoBehaviour {
 		bool isWalking = refPlayerScript.isMoving && refPlayerScript.nextPatch != null;
 		Patchs startPatch = isWalking ? refPlayerScript.nextPatch : patchOrigin.GetComponent<Patchs>();
 
-		openPatchs.Enqueue(startPatch);
+		openPatchs.Add(startPatch);
 		cameFrom[startPatch] = null;
-		while(openPatchs.Count > 0 && !cameFrom.ContainsKey(targetPatch)) {
-			Patchs current = openPatchs.Dequeue();
+		distanceFromStart[startPatch] = 0f;
+		while(openPatchs.Count > 0) {
+			// The open tile nearest to the start goes next, so the target is reached by the shortest way.
+			Patchs current = openPatchs[0];
+			foreach(Patchs open in openPatchs) {
+				if(distanceFromStart[open] < distanceFromStart[current]) current = open;
+			}
+			if(current == targetPatch) break;
+			openPatchs.Remove(current);
 			int column = int.Parse(current.name);
 			for(int line = current.line - 1; line <= current.line + 1; line++) {
 				for(int row = column - 1; row <= column + 1; row++) {
 					Patchs neighbour = findPatch(line, row);
-					if(neighbour == null || cameFrom.ContainsKey(neighbour)) continue;
+					if(neighbour == null) continue;
 					if(neighbour.value != 0 && neighbour != targetPatch) continue;
+					// A diagonal step is longer than a straight one.
+					float distance = distanceFromStart[current] + (line != current.line && row != column ? 1.41f : 1f);
+					if(distanceFromStart.ContainsKey(neighbour) && distanceFromStart[neighbour] <= distance) continue;
+					distanceFromStart[neighbour] = distance;
 					cameFrom[neighbour] = current;
-					openPatchs.Enqueue(neighbour);
+					if(!openPatchs.Contains(neighbour)) openPatchs.Add(neighbour);
 				}
 			}
 		}
@@ -88,6 +100,7 @@ public class PatchFinding : MonoBehaviour {
 	public void restart() {
 		openPatchs.Clear();
 		cameFrom.Clear();
+		distanceFromStart.Clear();
 	}
 
 	public void stopMoviment() {

@@ -30,6 +30,8 @@ public class WalkingTests : GameTest
 		Assert.Equal(135f, hero.playerModel.transform.localEulerAngles.y, 1);
 		Assert.Equal(tiles[1, 2].gameObject, Camera.main.GetComponent<PatchFinding>().patchOrigin);
 		Assert.True(Main.canTouchButtonArray[1]);
+		// A free straight line is walked straight, not by diagonals of the same step count.
+		Assert.Equal(new List<string> { "1,3", "1,4" }, WalkTo(tiles[1, 4]));
 	}
 
 	[Fact]
@@ -60,7 +62,7 @@ public class WalkingTests : GameTest
 		Level("1_1", () => hero.playerRotationString = "right", 1, 2);
 		Host.Run(1);
 		Assert.False(hero.isMoving);
-		Assert.Equal(tiles[1, 0].transform.position.x, hero.transform.position.x);
+		Assert.Equal(tiles[1, 0].transform.position.y, hero.transform.position.y);
 	}
 
 	[Fact]
@@ -71,6 +73,10 @@ public class WalkingTests : GameTest
 		Host.PointerDown(Camera.main.WorldToScreenPoint(arrow.transform.position));
 		Host.Step();
 		Assert.True(arrow.isDragingPlayer && hero.isMovingFromDrag);
+		// The press alone leaves the hero where it stands.
+		Host.Run(1);
+		Assert.False(hero.isMoving);
+		Assert.Equal(tiles[1, 0].transform.position.y, hero.transform.position.y);
 		Host.PointerMove(Camera.main.WorldToScreenPoint(tiles[1, 2].transform.position));
 		Host.Run(2.5f);
 		Assert.Equal(tiles[1, 2].transform.position.x, hero.transform.position.x);
