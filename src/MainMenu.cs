@@ -36,6 +36,9 @@ public class MainMenu : MonoBehaviour {
 		Main.idSave = idSaveSelected;
 		Main.resetMain();
 		Main.clearSaveData(Main.idSave);
+		// resetMain leaves the last door's spawn tile and scale.
+		Main.playerScale = 0f;
+		Main.lineOriginPlayer = -1;
 		Main.actualLevel = "1_1";
 		Application.LoadLevel(Main.actualLevel);
 	}

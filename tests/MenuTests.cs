@@ -24,12 +24,17 @@ public class MenuTests : GameTest
 	public void NewGameInAFreeSlotStartsAtOnce()
 	{
 		Main.hasBag = true;
+		// The spawn tile and scale that the last game's door left.
+		Main.lineOriginPlayer = Main.rowOriginPlayer = 0;
+		Main.playerScale = 0.8f;
 		Menu("new game", "slot2");
 		Host.Step();
 		Assert.Equal("1_1", Application.loadedLevelName);
 		Assert.Equal(2, Main.idSave);
 		Assert.False(Main.hasBag);
 		Assert.Equal("1_1", PlayerPrefs.GetString("levelName2"));
+		Assert.Equal(-1, PlayerPrefs.GetInt("playerLine2"));
+		Assert.Equal(0f, PlayerPrefs.GetFloat("playerScale2"));
 	}
 
 	[Fact]
