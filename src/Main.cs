@@ -104,7 +104,7 @@ public class Main : MonoBehaviour
 
         PlayerPrefs.SetFloat("playerScale" + idSave, playerScale);
 
-        // Only the first four items are saved; empty places are written as -1.
+        // The five places of the bag are saved; empty places are written as -1.
         if (arrayOfItensPlayerHas.Count > 0)
             PlayerPrefs.SetInt("item0" + idSave, arrayOfItensPlayerHas[0]);
         else PlayerPrefs.SetInt("item0" + idSave, -1);
@@ -120,6 +120,10 @@ public class Main : MonoBehaviour
         if (arrayOfItensPlayerHas.Count > 3)
             PlayerPrefs.SetInt("item3" + idSave, arrayOfItensPlayerHas[3]);
         else PlayerPrefs.SetInt("item3" + idSave, -1);
+
+        if (arrayOfItensPlayerHas.Count > 4)
+            PlayerPrefs.SetInt("item4" + idSave, arrayOfItensPlayerHas[4]);
+        else PlayerPrefs.SetInt("item4" + idSave, -1);
 
         string savedString = createStringFromBooleanArray(itensCatched);
         PlayerPrefs.SetString("arrayOfItemPlayerGot" + idSave, savedString);
@@ -177,6 +181,7 @@ public class Main : MonoBehaviour
         PlayerPrefs.SetInt("item1" + idSaveToClear, -1);
         PlayerPrefs.SetInt("item2" + idSaveToClear, -1);
         PlayerPrefs.SetInt("item3" + idSaveToClear, -1);
+        PlayerPrefs.SetInt("item4" + idSaveToClear, -1);
 
         PlayerPrefs.SetString("arrayOfItemPlayerGot" + idSaveToClear, string.Empty);
 
@@ -224,7 +229,7 @@ public class Main : MonoBehaviour
 
         // Items are added to the existing list, so it should be empty first; reading stops at the
         // first -1, and ids in a missing key read as 0.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 5; i++)
         {
             int saveItemId = PlayerPrefs.GetInt("item" + i + idSave);
             

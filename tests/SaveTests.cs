@@ -9,7 +9,7 @@ public class SaveTests : GameTest
 	public void EveryLevelStartSavesTheSlotAndANewRunReadsItBack()
 	{
 		Main.idSave = 2;
-		Main.arrayOfItensPlayerHas = new List<int> { 3, 7 };
+		Main.arrayOfItensPlayerHas = new List<int> { 12, 7, 3, 1, 9 };
 		Main.hasKilledMummy = true;
 		Level("2_4");
 		Assert.Equal("1_1", PlayerPrefs.GetString("levelName2"));
@@ -18,13 +18,14 @@ public class SaveTests : GameTest
 		Main.resetMain();
 		Main.idSave = 2;
 		Main.loadGame();
-		Assert.Equal(new List<int> { 3, 7 }, Main.arrayOfItensPlayerHas);
+		Assert.Equal(new List<int> { 12, 7, 3, 1, 9 }, Main.arrayOfItensPlayerHas);
 		Assert.True(Main.hasKilledMummy);
 
 		Main.clearSaveData(2);
 		Host.Reset();
 		Assert.Equal(string.Empty, PlayerPrefs.GetString("levelName2"));
 		Assert.Equal(-1, PlayerPrefs.GetInt("item0" + 2));
+		Assert.Equal(-1, PlayerPrefs.GetInt("item4" + 2));
 		Assert.Equal(-1, PlayerPrefs.GetInt("playerLine2"));
 		Assert.Equal(-999f, PlayerPrefs.GetFloat("playerPosX2"));
 		Assert.Equal(0, PlayerPrefs.GetInt("killedMummy2"));
