@@ -382,18 +382,18 @@ public class DialogTree : MonoBehaviour
 			break;
 		case "giveItem":
 			
+			refInterface.SetActive(true);
+			if(Main.GetAspectRatio() == "16:9")
+			{
+				bagRef.gameObject.transform.parent.FindChild("menu").gameObject.SetActive(true);
+				bagRef.gameObject.SetActive(true);
+			}
 			// Gives an item only once; if it is already caught, the conversation just ends.
 			if(!Main.itensCatched[currentDialog.idOfResponse])
 			{
 				Main.arrayOfItensPlayerHas.Add(currentDialog.idOfResponse);
 				Main.itensCatched[currentDialog.idOfResponse] = true;
 				
-				refInterface.SetActive(true);
-				if(Main.GetAspectRatio() == "16:9")
-				{
-					bagRef.gameObject.transform.parent.FindChild("menu").gameObject.SetActive(true);
-					bagRef.gameObject.SetActive(true);
-				}
 				bagRef.openBag();
 			}
 			endedConversation();

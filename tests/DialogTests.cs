@@ -42,6 +42,12 @@ public class DialogTests : GameTest
 		Assert.Contains(7, Main.arrayOfItensPlayerHas);
 		Assert.True(Main.itensCatched[7] && bag.IsOpen);
 		Assert.NotNull(Find("Interface"));
+		// The gift chosen again gives nothing, and the interface still comes back.
+		Use("velho", "circulo_boca");
+		Tap("Btn2");
+		Host.Run(1.3f);
+		Assert.Single(Main.arrayOfItensPlayerHas, 7);
+		Assert.NotNull(Find("Interface"));
 
 		Main.languageId = 0;
 		Use("velho", "circulo_boca");
