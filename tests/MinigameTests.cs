@@ -107,12 +107,27 @@ public class MinigameTests : GameTest
 	PasswordGame password;
 	Transform[] grabSlots, putSlots;
 
+	/// <summary>The sphinx's first line opens the password game; the line after a win ends the conversation.</summary>
 	void PasswordScene()
 	{
-		Scenes.MainCamera(false).transform.position = new Vector3(0, 0, -8.5f);
+		Level("5_1", () => PasswordGameObjects());
+		Use("sphinx", "circulo_boca");
+		Tap("Btn1");
+		Host.Run(1.2f);
+	}
+
+	void PasswordGameObjects()
+	{
+		Camera.main.transform.position = new Vector3(0, 0, -8.5f);
 		GameObject door = Scenes.Obj("sphinxDoor", Vector3.zero);
 		door.AddComponent<DoorSphinx>();
-		Password sphinx = Scenes.With<Password>(Scenes.Obj("sphinx", Vector3.zero));
+		InteractiveCharacters talker = Scenes.Interactive<InteractiveCharacters>("sphinx", new Vector3(2, 1, 0), tiles[0, 3]);
+		DialogBranch guess = Line("Guess my password.", "callExternalEvent", 0);
+		talker.refDialogTree = Dialog(talker.gameObject, new[] { Options(new[] { 0 }, "Let me guess") }, guess, Line("You may pass.", "takeItem", 0));
+		Password sphinx = talker.gameObject.AddComponent<Password>();
+		guess.scriptToCall = sphinx;
+		guess.methodToCall = "InitPasswordGame";
+		sphinx.idOfDialogAfterWin = 1;
 		sphinx.sphinxDoor = door;
 		GameObject g = Scenes.Obj("passwordGame", Vector3.zero);
 		sphinx.passwordGame = g;
@@ -133,12 +148,9 @@ public class MinigameTests : GameTest
 		password.SFX_source = g.AddComponent<AudioSource>();
 		password.keySprite = Scenes.Sprites("key", 11);
 		password.errorSprite = Scenes.Sprites("mark", 3);
-		password.btField_pwd = Scenes.Button(g, password, "PutButton", 0, new string[4]);
-		password.btField_grab = Scenes.Button(g, password, "GrabButton", 0, new string[10]);
+		password.btField_pwd = Scenes.Button(g, password, "PutButton", 3, new string[4]);
+		password.btField_grab = Scenes.Button(g, password, "GrabButton", 3, new string[10]);
 		g.SetActive(false);
-		Host.Step();
-		sphinx.InitPasswordGame();
-		Host.Step();
 	}
 
 	void Guess(params int[] keys)
@@ -171,11 +183,17 @@ public class MinigameTests : GameTest
 		Assert.Equal(new[] { PasswordGameErrorState.WRONG, PasswordGameErrorState.RIGHT_ITEM_WRONG_POS, PasswordGameErrorState.RIGHT_ITEM_RIGHT_POS, PasswordGameErrorState.RIGHT_ITEM_RIGHT_POS }, history.Take(4).Select(k => k.ErrorState));
 		Assert.All(Field<PasswordGameKey[]>(password, "pwdField"), k => Assert.Equal(0, k.ID));
 
+		Assert.False(Main.canTouchButtonArray[1]);
 		Guess(secret);
 		Assert.True(Main.hasOpenedSphinxDoor);
 		Assert.NotNull(Find("sphinxDoor"));
 		Host.Run(7.1f);
 		Assert.Null(Find("passwordGame"));
+		// The sphinx's last line ends the conversation: the buttons, the interface and walking come back.
+		Assert.True(Main.canTouchButtonArray[0] && Main.canTouchButtonArray[1] && Main.canTouchButtonArray[2]);
+		Assert.NotNull(Find("Interface"));
+		Scenes.Tap(tiles[2, 0].gameObject);
+		Assert.True(hero.isMoving);
 	}
 
 	[Fact]
