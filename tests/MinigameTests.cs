@@ -110,7 +110,7 @@ public class MinigameTests : GameTest
 	/// <summary>The sphinx's first line opens the password game; the line after a win ends the conversation.</summary>
 	void PasswordScene()
 	{
-		Level("5_1", () => PasswordGameObjects());
+		Level("5_1", PasswordGameObjects);
 		Use("sphinx", "circulo_boca");
 		Tap("Btn1");
 		Host.Run(1.2f);
