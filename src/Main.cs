@@ -87,8 +87,7 @@ public class Main : MonoBehaviour
 	public static void saveGame(){
         // Every key has idSave appended, so each slot keeps its own values.
         PlayerPrefs.SetString("levelName" + idSave,actualLevel);
-        // This key has no idSave suffix, so isInva is shared by every slot.
-        Main.saveBool("isInva",isInva);
+        Main.saveBool("isInva" + idSave,isInva);
         PlayerPrefs.SetInt("playerLine" + idSave, lineOriginPlayer);
         PlayerPrefs.SetInt("playerRow" + idSave, rowOriginPlayer);
 
@@ -150,6 +149,7 @@ public class Main : MonoBehaviour
 
         saveBool("hasOpenedPrisonBars" + idSave, hasOpenedPrisonBars);
         saveBool("hasOpenedTrapdoor" + idSave, hasOpenedTrapdoor);
+        saveBool("hasFallenKey" + idSave, hasFallenKey);
         saveBool("hasSeenCeasarsVideo" + idSave, hasSeenCeasarsVideo);
 
         PlayerPrefs.Save();
@@ -162,6 +162,7 @@ public class Main : MonoBehaviour
     public static void clearSaveData(int idSaveToClear)
     {
         PlayerPrefs.SetString("levelName" + idSaveToClear, string.Empty);
+        saveBool("isInva" + idSaveToClear, false);
         PlayerPrefs.SetInt("playerLine" + idSaveToClear, -1);
         PlayerPrefs.SetInt("playerRow" + idSaveToClear, -1);
 
@@ -207,6 +208,7 @@ public class Main : MonoBehaviour
 
         saveBool("hasOpenedPrisonBars" + idSaveToClear, false);
         saveBool("hasOpenedTrapdoor" + idSaveToClear, false);
+        saveBool("hasFallenKey" + idSaveToClear, false);
         saveBool("hasSeenCeasarsVideo" + idSaveToClear, false);
 
         PlayerPrefs.Save();
@@ -216,7 +218,7 @@ public class Main : MonoBehaviour
         // An unsaved key reads back as an empty string, and LevelSelect's Substring would throw on
         // it.
         actualLevel = PlayerPrefs.GetString("levelName" + idSave);
-        isInva = loadBool("isInva");
+        isInva = loadBool("isInva" + idSave);
         lineOriginPlayer = PlayerPrefs.GetInt("playerLine" + idSave);
         rowOriginPlayer = PlayerPrefs.GetInt("playerRow" + idSave);
 
@@ -298,6 +300,7 @@ public class Main : MonoBehaviour
 
         hasOpenedPrisonBars = loadBool("hasOpenedPrisonBars" + idSave);
         hasOpenedTrapdoor = loadBool("hasOpenedTrapdoor" + idSave);
+        hasFallenKey = loadBool("hasFallenKey" + idSave);
         hasSeenCeasarsVideo = loadBool("hasSeenCeasarsVideo" + idSave);
 	}
 

@@ -58,13 +58,18 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
-	public void IsInvaIsSharedByEverySlot()
+	public void IsInvaIsKeptPerSlotAndClearedWithIt()
 	{
 		Main.isInva = true;
 		Main.saveGame();
-		Main.resetMain();
 		Main.idSave = 3;
 		Main.loadGame();
+		Assert.False(Main.isInva);
+		Main.idSave = 0;
+		Main.loadGame();
 		Assert.True(Main.isInva);
+		Main.clearSaveData(0);
+		Main.loadGame();
+		Assert.False(Main.isInva);
 	}
 }
