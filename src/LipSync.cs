@@ -91,10 +91,8 @@ public class LipSync : MonoBehaviour
 		
 		currentClip = refAudioSource.clip;
 		MouthIdentityRot = Mouth.localRotation;
-		// Adds the rest angles to the open offset; calling Init again adds them again, so the
-		// offset keeps growing.
-		MouthOpenRotVec += MouthIdentityRot.eulerAngles;
-		MouthOpenRot = Quaternion.Euler(MouthOpenRotVec);
+		// The open pose is the open offset added to the rest angles; the offset itself stays as set.
+		MouthOpenRot = Quaternion.Euler(MouthOpenRotVec + MouthIdentityRot.eulerAngles);
 		isActive = true;
 	}
 

@@ -155,19 +155,29 @@ public class MiscTests : GameTest
 	[Fact]
 	public void TheMouthOpensWithTheVoicesLoudnessAndRestsWhenItStops()
 	{
-		Level("1_1", () => hero.refLipSync.ForceMouthBoneToRest = true);
+		Level("1_1", () =>
+		{
+			hero.refLipSync.ForceMouthBoneToRest = true;
+			hero.refLipSync.Mouth.localEulerAngles = new Vector3(10, 0, 0);
+		});
 		AudioClip tone = AudioClip.Create("tone", 48000, 1, 48000, false);
 		float[] samples = new float[48000];
 		for (int i = 0; i < samples.Length; i++) samples[i] = 0.8f * (float)System.Math.Sin(2 * System.Math.PI * 1000 * i / 48000);
 		tone.SetData(samples, 0);
 		CameraAudio.clip = tone;
 		CameraAudio.Play();
-		hero.talkAnimation();
-		Host.Step();
-		Assert.Equal(345.5f, hero.refLipSync.Mouth.localEulerAngles.z, 0);
-		CameraAudio.Stop();
-		Host.Step();
-		Assert.Equal(0f, hero.refLipSync.Mouth.localEulerAngles.z);
+		for (int line = 0; line < 2; line++)
+		{
+			// Each line opens the mouth to the same pose from its rest.
+			hero.talkAnimation();
+			Host.Step();
+			Assert.Equal(10f, hero.refLipSync.Mouth.localEulerAngles.x, 0);
+			Assert.Equal(345.5f, hero.refLipSync.Mouth.localEulerAngles.z, 0);
+			CameraAudio.Stop();
+			Host.Step();
+			Assert.Equal(0f, hero.refLipSync.Mouth.localEulerAngles.z);
+			CameraAudio.Play();
+		}
 
 		CameraAudio.clip = Scenes.Clip("silence", 1);
 		CameraAudio.Play();
