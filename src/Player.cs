@@ -312,11 +312,11 @@ public class Player : MonoBehaviour{
 						Main.canTouchButtonArray[1] = true;
 						Main.canTouchButtonArray[2] = true;
 						Main.isUsingDisguise = true;
-						// RemoveAt shifts later entries down without count being moved back, so
-						// two 8s in a row leave the second one in place.
+						// count is moved back after each RemoveAt, so two 8s in a row both go.
 						for(int count = 0; count < Main.arrayOfItensPlayerHas.Count; count++) {
 							if(Main.arrayOfItensPlayerHas[count] == 8) {
 									Main.arrayOfItensPlayerHas.RemoveAt(count);
+									count--;
 							}
 						}
 						refItem = null;
