@@ -105,6 +105,8 @@ public class BolaGude : MonoBehaviour
 	
 	private void finishDrag()
 	{
+		// A marble already launched is not pushed again by a later release.
+		if(!isDraggingBall) return;
 		// Pushes opposite the drag direction, so pulling back sends the marble forward like a
 		// slingshot.
 		GetComponent<Rigidbody>().AddForce(-mouseDir*10);

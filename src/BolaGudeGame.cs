@@ -227,7 +227,7 @@ public class BolaGudeGame : MonoBehaviour
 		hasBallInMotion = false;
 		
 		// The player wins only with a strictly higher score; a tie or a loss restarts the match
-		// through Start, which resets the scores and adds nine new marbles.
+		// through Start, which resets the scores and adds nine new marbles in place of those left.
 		if(listOfBallsInGame.Count == 0 || scoreEnemy >= 5 || scorePlayer >= 5)
 		{
 			if(scorePlayer > scoreEnemy)
@@ -240,6 +240,8 @@ public class BolaGudeGame : MonoBehaviour
 				// enemy turn is started once more.
 				hand.transform.position = initialHandPosition;
 				playerTurn = false;
+				foreach(GameObject ball in listOfBallsInGame) Destroy(ball);
+				listOfBallsInGame.Clear();
 				Start();
 			}
 		}

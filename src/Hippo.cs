@@ -35,15 +35,16 @@ public class Hippo : MonoBehaviour {
 	
 	/// <summary>
 	/// Ignores taps while walking, and moves only if the current hippo is among this hippo's
-	/// forward neighbours.
+	/// neighbours on the way going or, on the return trip, returning.
 	/// </summary>
 	private void pressedHippo() {
 
 		if(refMiniGameHippo.isWalking)
 			return;
 
-		for(int i = 0; i < idsOfHipposWayGoing.Length; i++) {
-			if(verifyIfCanGoToHippo(idsOfHipposWayGoing[i])) {
+		int[] idsOfHipposWay = refMiniGameHippo.isGoing ? idsOfHipposWayGoing : idsOfHipposWayReturning;
+		for(int i = 0; i < idsOfHipposWay.Length; i++) {
+			if(verifyIfCanGoToHippo(idsOfHipposWay[i])) {
 				gotoHippo();
 				break;
 			}

@@ -154,7 +154,6 @@ public class MemoryGame : Minigame {
 
 			// give back 1 attempt. if there is any
             ReduceErrors();
-            ResetErrors();
 
 			// has victory?
 			if(CheckVictory ())

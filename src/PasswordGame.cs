@@ -28,7 +28,6 @@ public class PasswordGame : Minigame {
 
 	public override void Start () {
 		
-		GenPwd ();
 		// The held key is drawn 1.5 units closer in z than the prefab so it sits in front of the
 		// board.
 		dragPos.z = Prefab_Key.transform.position.z - 1.5f;
@@ -38,9 +37,10 @@ public class PasswordGame : Minigame {
 		base.Start ();
 	}
 
-	// yeah, as everywhere else
+	// yeah, as everywhere else; every match has a new password
 	public override void NewMatch()
     {
+        GenPwd ();
         ResetGame();
 		base.NewMatch ();
 	}

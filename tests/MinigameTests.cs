@@ -76,12 +76,15 @@ public class MinigameTests : GameTest
 		Assert.Equal(8, pairs.Count);
 		Assert.All(pairs, p => Assert.Equal(2, p.Length));
 		Pick(pairs[0][0], pairs[1][0]);
-		Assert.Equal("on", Field<GameObject[]>(memory, "errors")[0].GetComponent<SpriteRenderer>().sprite.name);
+		Pick(pairs[0][0], pairs[1][0]);
+		GameObject[] errors = Field<GameObject[]>(memory, "errors");
+		Assert.Equal("on", errors[1].GetComponent<SpriteRenderer>().sprite.name);
 		Assert.Equal(MemoryGameCardState.FACE_DOWN, cards[int.Parse(pairs[0][0].name)].State);
 
+		// A pair gives back one error, not all of them.
 		Pick(pairs[0][0], pairs[0][1]);
 		Assert.Equal(MemoryGameCardState.FACE_UP, cards[int.Parse(pairs[0][0].name)].State);
-		Assert.Equal("off", Field<GameObject[]>(memory, "errors")[0].GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal(new[] { "on", "off" }, errors.Take(2).Select(e => e.GetComponent<SpriteRenderer>().sprite.name));
 		for (int i = 1; i < 8; i++) Pick(pairs[i][0], pairs[i][1]);
 		Assert.Null(Find("memoryGame"));
 		Assert.Equal("You won the game!", Subtitle);
@@ -210,14 +213,15 @@ public class MinigameTests : GameTest
 		Assert.Equal(secret[1], history[8].ID);
 		Host.Run(2.1f);
 		Assert.All(history, k => Assert.Equal(0, k.ID));
+		Assert.NotEqual(secret, Field<int[]>(password, "password"));
 		Assert.All(Field<PasswordGameKey[]>(password, "grabField"), k => Assert.NotEqual(0, k.ID));
 	}
 
-	[Fact]
-	public void TheGirlsHandPlaysFirstThenAMarbleLeavingTheBoardScoresAndTheWinGivesTheDoll()
+	BolaGudeGame game;
+	Menina girl;
+
+	void MarbleScene()
 	{
-		BolaGudeGame game = null;
-		Menina girl = null;
 		Level("1_3", () =>
 		{
 			GameObject g = Scenes.Obj("menina", new Vector3(2, 1, 0));
@@ -260,6 +264,12 @@ public class MinigameTests : GameTest
 		girl.InitBallGame();
 		girl.refMainCamera.SetActive(false);
 		Host.Step();
+	}
+
+	[Fact]
+	public void TheGirlsHandPlaysFirstThenAMarbleLeavingTheBoardScoresAndTheWinGivesTheDoll()
+	{
+		MarbleScene();
 		Assert.Equal(9, game.listOfBallsInGame.Count);
 		Assert.Equal("Girl's turn", game.textTurn.GetComponent<TextMesh>().text);
 		Assert.True(RunUntil(() => game.hasBallInMotion && !game.playerTurn, 10));
@@ -275,6 +285,14 @@ public class MinigameTests : GameTest
 		Host.PointerUp(place + new Vector3(0, 80, 0));
 		Host.Step();
 		Assert.True(game.hasBallInMotion);
+		// A second release does not push the launched marble again.
+		Rigidbody shooter = Find("ballPlayer(Clone)").GetComponent<Rigidbody>();
+		float launched = shooter.velocity.magnitude;
+		Host.PointerDown(place);
+		Host.Step();
+		Host.PointerUp(place);
+		Host.Step();
+		Assert.True(shooter.velocity.magnitude <= launched);
 
 		int before = game.scorePlayer = 4;
 		game.listOfBallsInGame[0].transform.position = new Vector3(110, 0, 17.8f);
@@ -287,6 +305,19 @@ public class MinigameTests : GameTest
 		Assert.True(Main.itensCatched[1]);
 	}
 
+	[Fact]
+	public void TheGirlReachingFivePointsRestartsTheMatchWithNineNewMarbles()
+	{
+		MarbleScene();
+		List<GameObject> before = new List<GameObject>(game.listOfBallsInGame);
+		game.scoreEnemy = 5;
+		Assert.True(RunUntil(() => game.hasBallInMotion));
+		Assert.True(RunUntil(() => !game.hasBallInMotion, 6));
+		Host.Step();
+		Assert.Equal(9, game.listOfBallsInGame.Count);
+		Assert.All(before, ball => Assert.True(ball == null));
+	}
+
 	static GameObject Marble<T>(string name) where T : Component, new()
 	{
 		GameObject g = Scenes.Obj(name, Vector3.zero);
@@ -296,12 +327,12 @@ public class MinigameTests : GameTest
 		return Host.MakePrefab(g);
 	}
 
-	[Fact]
-	public void HipposAreWalkedOntoNextToTheCurrentOneAnUnsafeOneSendsTheHeroBackAndHippoElevenEndsTheStage()
+	/// <summary>Hippos 1, 2 (unsafe) and 11: going, 1 follows the start and 2 and 11 follow 1; returning, 11 follows the start and 1 and 2 follow 11.</summary>
+	miniGameHippo River(string levelName, string nextLevel)
 	{
 		miniGameHippo river = null;
-		Host.RegisterScene("2_3", () => { });
-		Level("2_2go", () =>
+		Host.RegisterScene(nextLevel, () => { });
+		Level(levelName, () =>
 		{
 			GameObject g = Scenes.Obj("river", Vector3.zero);
 			river = g.AddComponent<miniGameHippo>();
@@ -309,7 +340,7 @@ public class MinigameTests : GameTest
 			river.sfxStepOnHippo = Scenes.Clip("step", 0.3f);
 			river.sfxHippoAttack = Scenes.Clip("attack", 0.5f);
 			river.initialPosition = Scenes.Obj("posHippo0", new Vector3(-4, -3, 0)).transform;
-			river.refDoor = Scenes.Door("toSphinx", tiles[1, 4], "2_3");
+			river.refDoor = Scenes.Door("toSphinx", tiles[1, 4], nextLevel);
 			int[] ids = { 1, 2, 11 };
 			for (int i = 0; i < 3; i++)
 			{
@@ -318,6 +349,7 @@ public class MinigameTests : GameTest
 				Hippo hippo = h.AddComponent<Hippo>();
 				hippo.hippoId = ids[i];
 				hippo.idsOfHipposWayGoing = new[] { i == 0 ? 0 : 1 };
+				hippo.idsOfHipposWayReturning = new[] { i == 2 ? 0 : 11 };
 				hippo.posOfThisHippo = Scenes.Obj("posHippo" + ids[i], h.transform.position + new Vector3(0, 0.5f, 0), h).transform;
 				hippo.hippoAnimation = h.AddComponent<Animation>();
 				hippo.hippoAnimation.AddClip(new AnimationClip { length = 1.46f }, "attack");
@@ -325,6 +357,13 @@ public class MinigameTests : GameTest
 				Scenes.Button(h, hippo, "pressedHippo", 0, h.name);
 			}
 		});
+		return river;
+	}
+
+	[Fact]
+	public void HipposAreWalkedOntoNextToTheCurrentOneAnUnsafeOneSendsTheHeroBackAndHippoElevenEndsTheStage()
+	{
+		miniGameHippo river = River("2_2go", "2_3");
 		Assert.True(river.isGoing);
 		Assert.Equal(new Vector3(-4, -3, 0), hero.transform.position);
 		Tap("hippo11");
@@ -347,5 +386,19 @@ public class MinigameTests : GameTest
 
 		Tap("hippo11");
 		Assert.True(RunUntil(() => Application.loadedLevelName == "2_3"));
+	}
+
+	[Fact]
+	public void OnTheWayBackTheReturningNeighboursCountAndHippoOneEndsTheStage()
+	{
+		miniGameHippo river = River("2_2back", "2_1");
+		Assert.False(river.isGoing);
+		Tap("hippo1");
+		Assert.False(river.isWalking);
+		Tap("hippo11");
+		Assert.True(RunUntil(() => !river.isWalking));
+		Assert.Equal(11, river.currentHippoId);
+		Tap("hippo1");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "2_1"));
 	}
 }
