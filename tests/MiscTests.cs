@@ -165,10 +165,10 @@ public class MiscTests : GameTest
 		for (int i = 0; i < samples.Length; i++) samples[i] = 0.8f * (float)System.Math.Sin(2 * System.Math.PI * 1000 * i / 48000);
 		tone.SetData(samples, 0);
 		CameraAudio.clip = tone;
-		CameraAudio.Play();
 		for (int line = 0; line < 2; line++)
 		{
 			// Each line opens the mouth to the same pose from its rest.
+			CameraAudio.Play();
 			hero.talkAnimation();
 			Host.Step();
 			Assert.Equal(10f, hero.refLipSync.Mouth.localEulerAngles.x, 0);
@@ -176,7 +176,6 @@ public class MiscTests : GameTest
 			CameraAudio.Stop();
 			Host.Step();
 			Assert.Equal(0f, hero.refLipSync.Mouth.localEulerAngles.z);
-			CameraAudio.Play();
 		}
 
 		CameraAudio.clip = Scenes.Clip("silence", 1);
