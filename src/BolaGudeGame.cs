@@ -133,7 +133,7 @@ public class BolaGudeGame : MonoBehaviour
 		// every marble already placed.
 		for (int i = 0; i < 9; i++)
 		{
-			GameObject ball = (GameObject)Instantiate(prefabBall);
+			GameObject ball = Instantiate(prefabBall);
 			listOfBallsInGame.Add(ball);
 			ball.transform.position = calculateBallPosition(ball);
 			ball.GetComponent<Balls>().refGame = this;
@@ -199,7 +199,7 @@ public class BolaGudeGame : MonoBehaviour
 						Main.canTouchButtonArray[1] = false;
 						Main.canTouchButtonArray[2] = false;
 						
-						GameObject ballPlayer = (GameObject)Instantiate(prefabBallPlayer,positionOfGUIGame,Quaternion.identity);
+						GameObject ballPlayer = Instantiate(prefabBallPlayer,positionOfGUIGame,Quaternion.identity);
 						ballPlayer.GetComponent<BolaGude>().refCamera = refCamera;
 						ballPlayer.GetComponent<BolaGude>().refGame = this;
 						// Kept in screen pixels because BolaGude measures the drag length in
@@ -301,7 +301,7 @@ public class BolaGudeGame : MonoBehaviour
 		// Arrival within 0.1 units drops the opponent marble and plans its shot.
 		if(dif.magnitude <= 0.1f)
 		{
-			enemyBall = (GameObject)Instantiate(prefabBallEnemy,positionOfBall,Quaternion.identity);
+			enemyBall = Instantiate(prefabBallEnemy,positionOfBall,Quaternion.identity);
 			enemyBall.GetComponent<BallEnemy>().refGame = this;
 			canAnimateHand = false;
 			calculateEnemyShot();
@@ -358,11 +358,7 @@ public class BolaGudeGame : MonoBehaviour
 	{
 		for (int i = 0; i < listOfBallsInGame.Count; i++)
 		{
-			Vector3 result;
-			float distanceBetweenBalls;
-			result = posBallToVerify - listOfBallsInGame[i].transform.position;
-			
-			distanceBetweenBalls = result.magnitude;
+			float distanceBetweenBalls = (posBallToVerify - listOfBallsInGame[i].transform.position).magnitude;
 			
 			// The magnitude is never negative, so only the upper 0.5 bound matters.
 			if(distanceBetweenBalls >= -0.5f && distanceBetweenBalls <= 0.5f)

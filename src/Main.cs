@@ -124,8 +124,7 @@ public class Main : MonoBehaviour
             PlayerPrefs.SetInt("item4" + idSave, arrayOfItensPlayerHas[4]);
         else PlayerPrefs.SetInt("item4" + idSave, -1);
 
-        string savedString = createStringFromBooleanArray(itensCatched);
-        PlayerPrefs.SetString("arrayOfItemPlayerGot" + idSave, savedString);
+        PlayerPrefs.SetString("arrayOfItemPlayerGot" + idSave, createStringFromBooleanArray(itensCatched));
         
         PlayerPrefs.SetString("whatchedVideos" + idSave, createStringFromBooleanArray(arrayOfVideosWatched));
         PlayerPrefs.SetString("dools" + idSave, createStringFromBooleanArray(stamps[0]));

@@ -1,4 +1,7 @@
-using System.Collections;using System.Collections.Generic;using UnityEngine;using UnityEngine.UI;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
 
 public class MemoryGame : Minigame {
 
@@ -109,10 +112,9 @@ public class MemoryGame : Minigame {
 	// the cards button 
 	public void CardButton(GameObject buttonGO)
 	{
-        string idx = buttonGO.name;
         // The index is parsed before the canPlay check, so a button whose name is not an integer
         // throws even while input is locked.
-        int index = System.Convert.ToInt32(idx);
+        int index = System.Convert.ToInt32(buttonGO.name);
         if (!canPlay) return;
 
         MemoryGameCard curSelected = cards[index];		
