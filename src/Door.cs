@@ -64,11 +64,6 @@ public class Door : MonoBehaviour
 			return;
 		}
 		
-		// Copies the spawn point's Euler angles, not its quaternion.
-		Vector3 auxNewPlayerPos = new Vector3(newPlayerPos.localEulerAngles.x,
-		                      	newPlayerPos.localEulerAngles.y,
-		                      	newPlayerPos.localEulerAngles.z);
-		
 		Main.hasChanged = false;
 		
 		// Starts walking to the door's patch; the scene change itself is triggered elsewhere once
@@ -80,7 +75,8 @@ public class Door : MonoBehaviour
 		Main.lineOriginPlayer = pachLine;
 		Main.rowOriginPlayer = pachRow;
 		Main.playerScale = newPlayerPos.localScale.x;
-		Main.playerRot = auxNewPlayerPos;
+		// The spawn point's Euler angles, not its quaternion.
+		Main.playerRot = newPlayerPos.localEulerAngles;
 		Main.rotationPlayerDirection = stringRotationPlayer;
 		refPlayer.goingToDoor = true;
 	}
@@ -89,9 +85,6 @@ public class Door : MonoBehaviour
 	protected void teleportToNextStage()
 	{
 		refLoading.SetActive(true);
-		Vector3 auxNewPlayerPos = new Vector3(newPlayerPos.localEulerAngles.x,
-		                      	newPlayerPos.localEulerAngles.y,
-		                      	newPlayerPos.localEulerAngles.z);
 		
 		// Unlocks buttons 0-2 before loading, since the next scene starts with those flags as left
 		// here.
@@ -103,7 +96,7 @@ public class Door : MonoBehaviour
 		Main.lineOriginPlayer = pachLine;
 		Main.rowOriginPlayer = pachRow;
 		Main.playerScale = newPlayerPos.localScale.x;
-		Main.playerRot = auxNewPlayerPos;
+		Main.playerRot = newPlayerPos.localEulerAngles;
 		Main.rotationPlayerDirection = stringRotationPlayer;
 		Main.actualLevel = idNextLevel;
 		Application.LoadLevel(idNextLevel);
