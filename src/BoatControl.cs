@@ -15,8 +15,9 @@ public class BoatControl : MonoBehaviour {
     /// Indexed by Main.languageId: 0 is Portuguese, 1 is English.
     /// </summary>
     private string[] dialogHasToRunString = {"Olha, Birixica! Um garoto de cabelos dourados,\n deve valer uma fortuna no mercado de escravos!", "Look, Tea! A kid with golden hair.\n He’d be worth a fortune on the slave market!"};
-	private bool audioIsActive, hasBeenSeen;	// Use this for initialization
+	private bool audioIsActive, hasBeenSeen;
 
+	// Use this for initialization
 	void Start () {
 		refPlayerScript = GameObject.Find ("Player").GetComponent<Player>();
 	}

@@ -17,7 +17,7 @@ public class DoorDrag : Door
 	{
 		if(other.name == "Player")
 		{
-			ArrowMoviment arrowMoviment = other.GetComponent<Collider>().gameObject.transform.FindChild("arrow_charfinger").GetComponent<ArrowMoviment>();
+			ArrowMoviment arrowMoviment = other.transform.FindChild("arrow_charfinger").GetComponent<ArrowMoviment>();
 			
 			if(arrowMoviment.isDragingPlayer && refPlayer.isMoving)
 			{

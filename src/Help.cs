@@ -51,7 +51,7 @@ public class Help : MonoBehaviour {
 	/// </summary>
 	private void changePage()
 	{
-		renderer.GetComponent<SpriteRenderer>().sprite = arrayOfSprites[currentScreen];
+		renderer.sprite = arrayOfSprites[currentScreen];
 	}
 	
 }

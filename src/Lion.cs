@@ -67,7 +67,7 @@ public class Lion : InteractiveObjects {
 		// Dragging the player past x >= -1.4 while the lion lives ends the drag and triggers a
 		// roar.
 		if(!Main.hasKilledLion && refArrowMoviment.isDragingPlayer && refPlayerScript.isMoving) {
-			if(refPlayer.transform.position.x >= -1.4d) {
+			if(refPlayer.transform.position.x >= -1.4f) {
 				refArrowMoviment.SendMessage("finishDrag");
 				scare();
 			}

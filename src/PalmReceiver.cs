@@ -14,7 +14,7 @@ public class PalmReceiver : ItemReceiver {
 	private int screenWidth;
 	public AudioSource explosionAudio;
 	/// <summary>
-	/// Angles wrap within 0 to 360, so 335 stands for -25. The clamps use 25 + 310 = 335 and 25 +
+	/// Angles wrap within 0 to 360, so 335 stands for -25. The clamps use minMirrorRotation and 25 +
 	/// 275 = 300.
 	/// </summary>
 	private float maxMirrorRotation = 25;
@@ -113,9 +113,9 @@ public class PalmReceiver : ItemReceiver {
 		if(mouseLastPos > 0){
 			mirror.transform.localEulerAngles = new Vector3(mirror.transform.localEulerAngles.x - 0.25f, mirror.transform.localEulerAngles.y, mirror.transform.localEulerAngles.z);
 			// Tilting past 335 down into the 300 to 335 band snaps back to 335.
-			if(mirror.transform.localEulerAngles.x < maxMirrorRotation + 310){
+			if(mirror.transform.localEulerAngles.x < minMirrorRotation){
 				if(mirror.transform.localEulerAngles.x > maxMirrorRotation + 275){
-					mirror.transform.localEulerAngles = new Vector3(maxMirrorRotation + 310, mirror.transform.localEulerAngles.y, mirror.transform.localEulerAngles.z);
+					mirror.transform.localEulerAngles = new Vector3(minMirrorRotation, mirror.transform.localEulerAngles.y, mirror.transform.localEulerAngles.z);
 				}
 			}
 		}
