@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J13 conversations, and the receivers and the announcer that go on with one (J12, J23).</summary>
+/// <summary>Conversations, and the receivers and the announcer that go on with one.</summary>
 public class DialogTests : GameTest
 {
 	static GameObject Button(int i) { return Find("DialogBtns").transform.GetChild(i).gameObject; }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J14 doors and stages.</summary>
+/// <summary>Doors and stages.</summary>
 public class DoorTests : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J9 picking up, J10 the bag, J11 using an item and J12 the item receivers.</summary>
+/// <summary>Picking up, the bag, using an item and the item receivers.</summary>
 public class ItemTests : GameTest
 {
 	void Catchable()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1 to J4: the main menu, its save slots and the stage select.</summary>
+/// <summary>The main menu, its save slots and the stage select.</summary>
 public class MenuTests : GameTest
 {
 	public MenuTests()

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J15 memory, J16 password, J17 marbles and J18 hippo crossing.</summary>
+/// <summary>The minigames: memory, password, marbles and the hippo crossing.</summary>
 public class MinigameTests : GameTest
 {
 	MemoryGame memory;

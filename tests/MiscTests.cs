@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J20 hints, J21 stamps, J22 achievements and the end, J23 cutscenes, J25 level-start state, J26 lip sync.</summary>
+/// <summary>Hints, stamps, achievements and the end, cutscenes, the level-start state and lip sync.</summary>
 public class MiscTests : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J19, the scene puzzles.</summary>
+/// <summary>The scene puzzles.</summary>
 public class PuzzleTests : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J5, autosave and persistence, and the save rules of Main.</summary>
+/// <summary>Autosave and persistence, and the save rules of Main.</summary>
 public class SaveTests : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J8 the look, take and talk menu through MasterButton, and J24 help and leaving the game.</summary>
+/// <summary>The look, take and talk menu through MasterButton, and help and leaving the game.</summary>
 public class TapTests : GameTest
 {
 	InteractiveObjects vase;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J6 walking over tiles and J7 dragging the hero by its arrow.</summary>
+/// <summary>Walking over tiles and dragging the hero by its arrow.</summary>
 public class WalkingTests : GameTest
 {
 	List<string> WalkTo(Patchs target)
